@@ -35,7 +35,7 @@ namespace Alvavel.ConverterTool.ViewModels
         private Dictionary<string, string> _links;
         private List<string> _pictureList;
         private List<string> _words;
-        private Logger logger = LogManager.GetCurrentClassLogger();
+        private Logger logger = NLog.LogManager.GetCurrentClassLogger();
         #endregion
 
         #region Конструктор
@@ -138,7 +138,8 @@ namespace Alvavel.ConverterTool.ViewModels
             //Добавляем слова в список
             _pictureList = new List<string>();
             //Список нужен для сохранения оригинального текста, чтобы можно было записать его в файл формата .pdf
-            _words = Regex.Split(textToConvert, "[ \\n\\r]").Where(t => t != String.Empty).ToList();
+            //Токены без совпадений с шаблоном не попадают в список, чтобы подписи не сдвигались
+            _words = Regex.Split(textToConvert, "[ \\n\\r]").Where(t => t != String.Empty && Regex.IsMatch(t, pattern)).ToList();
 
             // Matches are lowercased so that the dictionary lookup does not depend on
             // capitalisation.
@@ -178,9 +179,9 @@ namespace Alvavel.ConverterTool.ViewModels
                     // walks the regex matches. The two lists only line up when each
                     // whitespace-separated token produces exactly one match. For example, "А.С.
                     // Пушкин," gives two tokens and two matches. A token with no letters, digits
-                    // or dashes gives no match, so every later caption shifts by one. If there are
-                    // more matches than tokens, _words[i++] throws and the catch block below
-                    // handles it.
+                    // or dashes gives no match and is left out of _words in ConvertToCards. If
+                    // there are more matches than tokens, _words[i++] throws and the catch block
+                    // below handles it.
                     if (_links.ContainsKey(value))
                     {
                         //Находим картинку
@@ -235,9 +236,8 @@ namespace Alvavel.ConverterTool.ViewModels
         /// </summary>
         public void Export()
         {
-            // Export reuses _pictureList, _links and _words from the last conversion and has no
-            // guard of its own. If nothing has been converted yet, these are null and the loop
-            // throws.
+            // Export reuses _pictureList, _links and _words from the last conversion, so the view
+            // enables the Export button only while IsConverted is true.
             var saveFileDialog = new SaveFileDialog();
             saveFileDialog.Filter = "PDF (*.pdf)|*.pdf";
 
@@ -289,7 +289,7 @@ namespace Alvavel.ConverterTool.ViewModels
                             //Создание изображения в документе
                             Image img = new Image(imageData).ScaleAbsolute(100, 100);
                             //Создание текста
-                            Paragraph text = new Paragraph(_words[i++]).SetTextAlignment(TextAlignment.CENTER);
+                            Paragraph text = new Paragraph(_words[i++]).SetTextAlignment(iText.Layout.Properties.TextAlignment.CENTER);
 
                             //Вставка в таблицу
                             Cell cell = new Cell();
