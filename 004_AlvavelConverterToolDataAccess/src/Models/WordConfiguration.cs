@@ -14,7 +14,6 @@ namespace Alvavel.ConverterTool.DataAccess.Models
         public WordConfiguration()
         {
             SetProviderFactory("System.Data.SQLite", SQLiteFactory.Instance);
-            SetProviderFactory("System.Data.SQLite.EF6", SQLiteProviderFactory.Instance);
             SetProviderServices("System.Data.SQLite", (DbProviderServices)SQLiteProviderFactory.Instance.GetService(typeof(DbProviderServices)));
             SetDatabaseInitializer<WordContext>(null);
         }
