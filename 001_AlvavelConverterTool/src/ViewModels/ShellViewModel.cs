@@ -22,7 +22,7 @@ namespace Alvavel.ConverterTool.ViewModels
     /// <summary>
     /// View model for the main window: loads text, turns it into picture cards and exports them to
     /// PDF. It keeps two parallel lists, lowercase regex matches for the picture lookup and
-    /// whitespace-split tokens for the card captions.
+    /// the original text of each match, with its punctuation, for the card captions.
     /// </summary>
     public class ShellViewModel : Screen
     {
@@ -138,14 +138,21 @@ namespace Alvavel.ConverterTool.ViewModels
             //Добавляем слова в список
             _pictureList = new List<string>();
             //Список нужен для сохранения оригинального текста, чтобы можно было записать его в файл формата .pdf
-            //Токены без совпадений с шаблоном не попадают в список, чтобы подписи не сдвигались
-            _words = Regex.Split(textToConvert, "[ \\n\\r]").Where(t => t != String.Empty && Regex.IsMatch(t, pattern)).ToList();
+            _words = new List<string>();
+            int start = 0;
 
             // Matches are lowercased so that the dictionary lookup does not depend on
             // capitalisation.
             foreach (Match match in matches)
             {
                 _pictureList.Add(match.Value.ToLowerInvariant());
+                //Подпись - совпадение вместе со знаками вокруг него до пробела или соседнего совпадения
+                Match next = match.NextMatch();
+                int from = match.Index, to = match.Index + match.Length, limit = next.Success ? next.Index : textToConvert.Length;
+                while (from > start && !char.IsWhiteSpace(textToConvert[from - 1])) from--;
+                while (to < limit && !char.IsWhiteSpace(textToConvert[to])) to++;
+                _words.Add(textToConvert.Substring(from, to - from));
+                start = to;
             }
 
             // CreateList reads _pictureList and _words, so both have to be filled before it runs.
@@ -176,12 +183,8 @@ namespace Alvavel.ConverterTool.ViewModels
                 foreach (string value in _pictureList)
                 {
                     // Card captions come from _words through a separate counter i, while the loop
-                    // walks the regex matches. The two lists only line up when each
-                    // whitespace-separated token produces exactly one match. For example, "А.С.
-                    // Пушкин," gives two tokens and two matches. A token with no letters, digits
-                    // or dashes gives no match and is left out of _words in ConvertToCards. If
-                    // there are more matches than tokens, _words[i++] throws and the catch block
-                    // below handles it.
+                    // walks the regex matches. ConvertToCards adds one caption per match, so the
+                    // two lists line up. For example, "А.С.Пушкин," gives "А.С." and "Пушкин,".
                     if (_links.ContainsKey(value))
                     {
                         //Находим картинку
