@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace Alvavel.ConverterTool.Abstract
 {
     /// <summary>
-    /// Client-side mirror of both services; method names differ, so map calls by meaning.
+    /// Client-side mirror of both services, under its own method names.
     /// </summary>
     public interface IWordClient
     {
