@@ -160,8 +160,7 @@ namespace Alvavel.ConverterTool.ViewModels
             try
             {
                 Word newWord = new Word { Text = searchText.Trim().ToLowerInvariant() };
-                var result = _wordClient.AddWord(newWord);
-                SelectedWord = result;
+                SelectedWord = _wordClient.AddWord(newWord);
             }
             finally
             {
@@ -273,10 +272,9 @@ namespace Alvavel.ConverterTool.ViewModels
             try
             {
                 WordForm newWordForm = new WordForm { WordId = SelectedWord.Id, Text = searchFormText.Trim().ToLowerInvariant() };
-                var result = _wordClient.AddForm(newWordForm);
                 // The new form is added to the full list, and clearing the filter in finally then
                 // rebuilds the visible list.
-                allWordForms.Add(result);
+                allWordForms.Add(_wordClient.AddForm(newWordForm));
             }
             finally
             {
