@@ -187,13 +187,13 @@ namespace Alvavel.ConverterTool.ViewModels
                     if (_links.ContainsKey(value))
                     {
                         //Находим картинку
-                        string PictureUri = _links[value];
+                        string pictureName = _links[value];
                         // A word that has a link but no file on disk falls back to the placeholder
                         // 0.png, just like a word with no link.
                         imageList.Add(new WordItem()
                         {
                             Text = _words[i++],
-                            Image = File.Exists(location + "\\Pictograms\\" + PictureUri) ? new BitmapImage(new Uri(location + "\\Pictograms\\" + PictureUri)) : new BitmapImage(new Uri(location + "\\Pictograms\\0.png")) //0.png заглушка
+                            Image = File.Exists(location + "\\Pictograms\\" + pictureName) ? new BitmapImage(new Uri(location + "\\Pictograms\\" + pictureName)) : new BitmapImage(new Uri(location + "\\Pictograms\\0.png")) //0.png заглушка
                         });
                     }
                     else
@@ -278,9 +278,9 @@ namespace Alvavel.ConverterTool.ViewModels
                             if (_links.ContainsKey(value))
                             {
                                 //Получение названия картинки
-                                string PictureUri = _links[value];
+                                string pictureName = _links[value];
                                 //Проверка наличия картинки, получение и добавление в документ картинки
-                                imageData = File.Exists(location + "\\Pictograms\\" + PictureUri) ? ImageDataFactory.Create(new Uri(location + "\\Pictograms\\" + PictureUri)) : ImageDataFactory.Create(new Uri(location + "\\Pictograms\\0.png")); //0.png заглушка
+                                imageData = File.Exists(location + "\\Pictograms\\" + pictureName) ? ImageDataFactory.Create(new Uri(location + "\\Pictograms\\" + pictureName)) : ImageDataFactory.Create(new Uri(location + "\\Pictograms\\0.png")); //0.png заглушка
                             }
                             else
                             {
